@@ -99,7 +99,7 @@ public class uiSceneSetting : MonoBehaviour
 	{
 		gameMgr.SendMessage("savePlayerPrefs");
 		// Settings are saved before leaving for the title screen.
-		gameMgr.SendMessage("setScene", sceneTypes.title);
+		gameMgr.SendMessage("setScene", sceneTypes.intro);
 	}
 	
 	public virtual IEnumerator subBoxText( int i)
