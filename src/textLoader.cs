@@ -15,6 +15,8 @@ public class textLoader : MonoBehaviour
 
 	public void Awake()
 	{
+		// The saved language is known before checkServer reads it for the house ad.
+		lang = PlayerPrefs.GetInt("lang");
 		textArr = load("text");
 		itemArr = load("item");
 		itemLineCount = itemArr.GetLength(0);
