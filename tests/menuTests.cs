@@ -21,7 +21,8 @@ public class menuTests
 	{
 		game.start();
 		game.ud.coin = 20000;
-		game.run("send gameManager setScene selectCat", "wait 1", "send uiSceneSelectCat selectItem 3", "send uiSceneSelectCat purchaseItem", "wait 0.1");
+		var shown = game.run("send gameManager setScene selectCat", "wait 1", "send uiSceneSelectCat selectItem 3", "send uiSceneSelectCat purchaseItem", "wait 0.1");
+		Assert.Contains("[coinText] 6500", shown);
 		Assert.Equal(20000 - 13500, game.ud.coin);
 		Assert.True(game.ud.item[3]);
 		Assert.Equal(3, game.ud.selectCat);
@@ -32,6 +33,8 @@ public class menuTests
 		game.run("send uiSceneSelectCat selectItem 4", "send uiSceneSelectCat purchaseItem");
 		Assert.False(game.ud.item[4]);
 		Assert.Equal(6500, game.ud.coin);
+		game.run("key Escape", "wait 1", "send gameManager setScene selectCat", "wait 1");
+		Assert.Equal(-4.5f, game.find("uiSceneSelectCat/catScrollList").transform.localPosition.x, 4);
 		game.start(game.save);
 		Assert.True(game.ud.item[3]);
 	}

@@ -40,7 +40,10 @@ public class playTests
 	public void aRunPaysForPreciseLandingsShowsSmokeForOthersAndStacksTheTower()
 	{
 		game.start();
+		Assert.False(game.find("uiScoreNumber/number"));
 		game.play();
+		Assert.True(game.find("uiScoreNumber/number"));
+		Assert.Equal(-5.9f, game.find("uiSceneCoin/coinText").transform.localPosition.y, 4);
 		var shown = game.drop(0);
 		Assert.Equal(100, game.ud.coin);
 		Assert.Contains("[sound] plays Sounds/sound1", shown);
