@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A small web server on 127.0.0.1 that stands in for the game's server while it lives.</summary>
+/// <summary>A small web server on 127.0.0.1 that stands in for the game's server while it lives; it serves files by name.</summary>
 sealed class server : IDisposable
 {
 	readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -35,7 +35,7 @@ sealed class server : IDisposable
 			{
 				var stream = client.GetStream();
 				var reader = new StreamReader(stream);
-				var path = new Uri((await reader.ReadLineAsync()).Split(' ')[1]).AbsolutePath;
+				var path = Path.GetFileName(new Uri((await reader.ReadLineAsync()).Split(' ')[1]).AbsolutePath);
 				while (!string.IsNullOrEmpty(await reader.ReadLineAsync())) { }
 				lock (asked) asked.Add(path);
 				var body = Encoding.UTF8.GetBytes(files.GetValueOrDefault(path, ""));
@@ -55,20 +55,18 @@ sealed class server : IDisposable
 
 public class serverTests
 {
-	const string dir = "/banacatBuilding/";
-
 	[Fact]
 	public void theServerShowsTheNewVersionTheDownloadedHouseAdAndSwitchesAdsOff()
 	{
 		using var s = new server();
-		s.files[dir + "ver.txt"] = "1.1";
-		s.files[dir + "ad0.txt"] = "https://link.example/cat\r\nhttp://studio.example/banacatBuilding/banner.png";
-		s.files[dir + "banner.png"] = "png";
-		s.files[dir + "admobDisable.txt"] = "";
+		s.files["ver.txt"] = "1.1";
+		s.files["ad0.txt"] = "https://link.example/cat\r\nhttp://studio.example/img/banner.png";
+		s.files["banner.png"] = "png";
+		s.files["admobDisable.txt"] = "";
 		game.start();
 		var update = game.get<uiScene>("uiNewVersion");
 		Assert.True(update.visible);
-		Assert.Equal("http://studio.example/banacatBuilding/banner.png", game.find("selfAd").GetComponent<Renderer>().material.mainTexture.name);
+		Assert.Equal("http://studio.example/img/banner.png", game.find("selfAd").GetComponent<Renderer>().material.mainTexture.name);
 		Assert.Contains("OpenURL https://link.example/cat", game.run("send gameManager goSelfAdUrl"));
 		game.run("send uiManager newVersionHide", "wait 1");
 		Assert.False(update.visible);
@@ -81,11 +79,11 @@ public class serverTests
 	public void aBundledBannerNeedsNoDownloadAndAFailedOneStaysHidden()
 	{
 		using var s = new server();
-		s.files[dir + "ad1.txt"] = "https://link.example/cat\nlastBanacatAd_k";
-		s.files[dir + "ad0.txt"] = "https://link.example/cat\nhttp://studio.example/banacatBuilding/missing.png";
+		s.files["ad1.txt"] = "https://link.example/cat\nlastBanacatAd_k";
+		s.files["ad0.txt"] = "https://link.example/cat\nhttp://studio.example/img/missing.png";
 		game.start();
 		Assert.False(game.find("selfAd"));
-		Assert.Contains(dir + "missing.png", s.asked);
+		Assert.Contains("missing.png", s.asked);
 		Assert.Contains("banner shown", game.run("send gameManager setScene selectCat", "wait 1"));
 		game.ud.lang = 1;
 		game.run("send gameManager savePlayerPrefs");

@@ -161,7 +161,7 @@ namespace UnityEngine
 			return type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}
 
-		internal static void send(GameObject go, string method, object value, bool hasValue)
+		internal static void send(GameObject go, string method, object value)
 		{
 			bool found = false;
 			if (go.activeInHierarchy)

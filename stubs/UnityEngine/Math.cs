@@ -16,7 +16,6 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Vector2 v && v == this;
 		public override int GetHashCode() => HashCode.Combine(x, y);
 		public static float Distance(Vector2 a, Vector2 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
-		public override string ToString() => $"({x:0.00}, {y:0.00})";
 	}
 
 	public struct Vector3
@@ -34,7 +33,6 @@ namespace UnityEngine
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Distance(Vector3 a, Vector3 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
-		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	/// <summary>Unity's rotation: Euler angles apply z, then x, then y.</summary>
@@ -82,7 +80,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
 	}
 
 	public struct Rect

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !ReferenceEquals(o, null);
 		public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !ReferenceEquals(a, b);
-		public override string ToString() => name;
 
 		public static T Instantiate<T>(T original) where T : Object => (T)(Object)((GameObject)(Object)original).cloneTree();
 
@@ -76,8 +75,8 @@ namespace UnityEngine
 		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-		public void SendMessage(string method) => Host.send(this, method, null, false);
-		public void SendMessage(string method, object value) => Host.send(this, method, value, true);
+		public void SendMessage(string method) => Host.send(this, method, null);
+		public void SendMessage(string method, object value) => Host.send(this, method, value);
 
 		/// <summary>An active object by name, or by a path of names from a root.</summary>
 		public static GameObject Find(string name)
