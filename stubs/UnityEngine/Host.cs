@@ -83,11 +83,12 @@ namespace UnityEngine
 			List<Component> fresh;
 			while ((fresh = live().Where(c => !c.started).ToList()).Count > 0)
 				foreach (var c in fresh) { c.started = true; call(c, "Start"); }
-			Physics.step(live());
-			foreach (var name in new[] { "FixedUpdate", "Update" })
-				foreach (var c in live()) if (c.started && c.gameObject.activeInHierarchy) call(c, name);
-			foreach (var co in coroutines.ToList()) if (!co.done && co.steppedFrame < frame && ready(co)) step(co);
 			var list = live();
+			Physics.step(list);
+			foreach (var name in new[] { "FixedUpdate", "Update" })
+				foreach (var c in list) if (c.started && c.gameObject.activeInHierarchy) call(c, name);
+			foreach (var co in coroutines.ToList()) if (!co.done && co.steppedFrame < frame && ready(co)) step(co);
+			list = live();
 			Camera.current = list.OfType<Camera>().FirstOrDefault();
 			if (Camera.current != null)
 				foreach (var r in list.OfType<Renderer>()) foreach (var c in r.gameObject.components.ToList()) call(c, "OnWillRenderObject");

@@ -140,7 +140,7 @@ namespace UnityEngine
 		{
 			foreach (var f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (f.IsNotSerialized || !f.IsPublic && (this is MonoBehaviour || f.DeclaringType == typeof(Component) || f.DeclaringType == typeof(Object))) continue;
+				if (f.IsNotSerialized || !f.IsPublic && (this is MonoBehaviour || f.DeclaringType == typeof(Component))) continue;
 				var v = f.GetValue(original);
 				f.SetValue(this, v is Object o && map.TryGetValue(o, out var m) ? m : v);
 			}
