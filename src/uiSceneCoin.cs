@@ -1,14 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The coin bar: shows userData.coin whenever it changes, at the top or the bottom of the screen.
+/// The coin bar: shows userData.coin, at the top or the bottom of the screen.
 /// </summary>
 [System.Serializable]
 public class uiSceneCoin : MonoBehaviour
 {
 	public userData ud;
 	public TextMesh tm;
-	public int shownCoin = -1;
 	// Half the base height of 12.8 panel units, less the bar.
 	public float edgeY = 5.9f;
 
@@ -24,11 +23,7 @@ public class uiSceneCoin : MonoBehaviour
 
 	public void Update()
 	{
-		if (ud.coin != shownCoin)
-		{
-			shownCoin = ud.coin;
-			tm.text = shownCoin.ToString();
-		}
+		tm.text = ud.coin.ToString();
 	}
 
 	public void Main()

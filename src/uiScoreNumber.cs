@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The floor count: shown in play and on the score screen, hidden elsewhere. Its child "number"
-/// shows playManager.currentDistance whenever it changes.
+/// shows playManager.currentDistance.
 /// </summary>
 [System.Serializable]
 public class uiScoreNumber : MonoBehaviour
@@ -10,7 +10,6 @@ public class uiScoreNumber : MonoBehaviour
 	public playManager playMgr;
 	public GameObject number;
 	public TextMesh tm;
-	public float shownDistance = -1;
 
 	public void alignScene(sceneTypes scene)
 	{
@@ -19,11 +18,7 @@ public class uiScoreNumber : MonoBehaviour
 
 	public void Update()
 	{
-		if (playMgr.currentDistance != shownDistance)
-		{
-			shownDistance = playMgr.currentDistance;
-			tm.text = shownDistance.ToString();
-		}
+		tm.text = playMgr.currentDistance.ToString();
 	}
 
 	public void Main()
