@@ -1,6 +1,7 @@
 // The start: does Unity's part from the command line. It builds the scene, runs frames and feeds in what
 // a person does, one command a line:
-//   wait SECONDS | key NAME | tap OBJECT | send OBJECT METHOD [VALUE] | set OBJECT FIELD VALUE
+//   wait SECONDS | key NAME | tap OBJECT | send OBJECT METHOD [VALUE] | set OBJECT FIELD VALUE | get OBJECT MEMBER
+// A command that can't be carried out prints why, and the next one is read.
 // Options: --save FOLDER (where PlayerPrefs lives; ./save if none), --screen WIDTHxHEIGHT (720x1280 if none).
 using System;
 using System.Globalization;
@@ -40,8 +41,19 @@ public static class Program
 	/// <summary>One command, as a person types it.</summary>
 	public static void command(string line)
 	{
+		try { carryOut(line); }
+		catch (commandError e) { Console.WriteLine(e.Message); }
+	}
+
+	static void carryOut(string line)
+	{
 		var words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
+		if (words.Length < (words[0] switch { "wait" or "key" or "tap" => 2, "send" or "get" => 3, "set" => 4, _ => 1 }))
+		{
+			Console.WriteLine("too few words: " + line);
+			return;
+		}
 		var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
 		if (words.Length > 1 && target == null && words[0] != "wait" && words[0] != "key")
 		{
@@ -50,8 +62,8 @@ public static class Program
 		}
 		switch (words[0])
 		{
-			case "wait": Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
-			case "key": Host.ReleaseKey(Enum.Parse<KeyCode>(words[1])); break;
+			case "wait": Host.Run((float)value(words[1], typeof(float))); break;
+			case "key": Host.ReleaseKey((KeyCode)value(words[1], typeof(KeyCode))); break;
 			case "tap": Host.Touch(target); break;
 			case "send":
 				var method = Host.ComponentsOf(target).Select(c => c.GetType().GetMethod(words[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)).FirstOrDefault(m => m != null);
@@ -60,13 +72,33 @@ public static class Program
 				else target.SendMessage(words[2], value(words.Length > 3 ? words[3] : "", parameter.ParameterType));
 				break;
 			case "set":
-				var field = Host.ComponentsOf(target).Select(c => (c, f: c.GetType().GetField(words[2]))).First(p => p.f != null);
+				var field = Host.ComponentsOf(target).Select(c => (c, f: c.GetType().GetField(words[2]))).FirstOrDefault(p => p.f != null);
+				if (field.f == null) throw new commandError("unknown field " + words[2]);
 				field.f.SetValue(field.c, value(words[3], field.f.FieldType));
+				break;
+			case "get":
+				var member = new object[] { target }.Concat(Host.ComponentsOf(target))
+					.SelectMany(o => o.GetType().GetMember(words[2]).Where(m => m is FieldInfo || m is PropertyInfo).Select(m => (o, m))).FirstOrDefault();
+				if (member.m == null) throw new commandError("unknown member " + words[2]);
+				var shown = member.m is FieldInfo f ? f.GetValue(member.o) : ((PropertyInfo)member.m).GetValue(member.o);
+				Console.WriteLine("[" + target.name + "] " + words[2] + " " + Convert.ToString(shown, CultureInfo.InvariantCulture));
 				break;
 			default: Console.WriteLine("unknown command " + words[0]); break;
 		}
 	}
 
-	static object value(string text, Type type) =>
-		type.IsEnum ? Enum.Parse(type, text) : type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+	static object value(string text, Type type)
+	{
+		try { return type.IsEnum ? Enum.Parse(type, text) : type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture); }
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
+		{
+			throw new commandError("can't read \"" + text + "\" as " + type.Name);
+		}
+	}
+
+	/// <summary>A command that can't be carried out, and why.</summary>
+	sealed class commandError : Exception
+	{
+		public commandError(string why) : base(why) { }
+	}
 }

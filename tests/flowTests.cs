@@ -136,4 +136,15 @@ public class flowTests
 		game.run("set gameManager tutorial true", "send gameManager setScene play", "wait 1");
 		Assert.Equal((0.12, 0, 0.75, 1), rect);
 	}
+
+	[Fact]
+	public void getPrintsAMemberAndAMistypedCommandIsReportedWhileTheGameReadsOn()
+	{
+		game.start(screen: "1440x1920");
+		var shown = game.run("set gameManager tutorial true", "send gameManager setScene play", "wait 1", "get mainCam rect", "get mainCam activeSelf",
+			"get mainCam nosuch", "set gameManager nosuch 1", "key Enter", "wait x", "wait");
+		Assert.Contains("[mainCam] rect (x:0.12, y:0.00, width:0.75, height:1.00)\n[mainCam] activeSelf True\nunknown member nosuch\nunknown field nosuch\n"
+			+ "can't read \"Enter\" as KeyCode\ncan't read \"x\" as Single\ntoo few words: wait", shown.ReplaceLineEndings("\n"));
+		Assert.Contains("intro", game.run("send uiScenePlay goHome", "wait 2"));
+	}
 }

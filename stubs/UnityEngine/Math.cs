@@ -16,6 +16,7 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Vector2 v && v == this;
 		public override int GetHashCode() => HashCode.Combine(x, y);
 		public static float Distance(Vector2 a, Vector2 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
+		public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2})");
 	}
 
 	public struct Vector3
@@ -33,6 +34,7 @@ namespace UnityEngine
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Distance(Vector3 a, Vector3 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
+		public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
 	}
 
 	/// <summary>Unity's rotation: Euler angles apply z, then x, then y.</summary>
@@ -86,6 +88,7 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public override string ToString() => FormattableString.Invariant($"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})");
 	}
 
 	public static class Mathf
