@@ -119,6 +119,9 @@ public class fileIO : MonoBehaviour
 
     public virtual int outputStr(string s, int key)
     {
+        // A missing entry (an older save) reads as the mismatch below.
+        if (s.Length == 0)
+            return -1;
         // The last character is the digit-count check and the rest is the product.
         int num1 = this.apbToInt(s.Substring(0, s.Length - 1));
         int num2 = this.apbToInt(s.Substring(s.Length - 1, 1));

@@ -109,9 +109,9 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 					particle.orgMeshVertices = particle.mesh.vertices;
 					particle.meshVertices = particle.mesh.vertices;
 				}
-				// New particles start inactive here but are not reactivated below, unlike recycled
-				// ones.
-				particle.obj.active = false;
+				// New particles show while the emitter is on; those Start makes before then stay hidden
+				// until they are reused.
+				particle.obj.active = on;
 			}
 			else
 			{

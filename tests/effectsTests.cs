@@ -34,5 +34,13 @@ public class effectsTests
 		Assert.True(particle.activeSelf);
 		game.drop(0.05f, 1.2f);
 		Assert.True(game.find("catSmoke(Clone)(particles)/particle(Clone)"));
+
+		// A continuous emitter's first particles come new, not from the pool, and show at once.
+		var sparks = new GameObject("sparks").AddComponent<litePartcleEmitter>();
+		sparks.orgObj = (GameObject)Resources.Load("Prefabs/particle");
+		sparks.createType = createTypes.continuous;
+		sparks.on = true;
+		game.run("wait 0.1");
+		Assert.True(game.find("sparks(particles)/particle(Clone)"));
 	}
 }

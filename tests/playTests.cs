@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +36,14 @@ public class playTests
 		Assert.Equal(1, game.get<textLoader>("gameManager").lang);
 		Assert.Contains("[sound] volume 0", shown);
 		Assert.False(game.find("uiSceneIntro/icon6"));
+
+		// A save from before the last cat slot and the remove-ads flag: the rest still comes back.
+		var prefs = Path.Combine(game.save, "PlayerPrefs.txt");
+		File.WriteAllLines(prefs, File.ReadAllLines(prefs).Where(l => !l.StartsWith("item19") && !l.StartsWith("hasRemoveAds")));
+		game.start(game.save);
+		Assert.Equal((1234, 1, 0, -1), (game.ud.coin, game.ud.lang, game.ud.sound, game.ud.hasRemoveAds));
+		Assert.True(game.ud.item[3]);
+		Assert.False(game.ud.item[19]);
 	}
 
 	[Fact]
