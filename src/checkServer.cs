@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
@@ -38,7 +37,7 @@ public class checkServer : MonoBehaviour
     public virtual IEnumerator checkSeverAd()
     {
         // The file name carries the language code, so each language gets its own ad file.
-        string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://studio.example/banacatBuilding/ad", this.lang.ToString()), ".txt");
+        string text = "http://studio.example/banacatBuilding/ad" + this.lang.ToString() + ".txt";
         WWW www = new WWW(text);
         yield return (object) www;
         if (!string.IsNullOrEmpty(www.error))

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -24,11 +23,11 @@ public class codeInputWindow : MonoBehaviour
         if (n != -1)
         {
             if (this.curString.Length < 10)
-                this.curString = RuntimeServices.op_Addition(this.curString, n.ToString());
+                this.curString = this.curString + n.ToString();
         }
         else if (this.curString.Length > 0)
             this.curString = this.curString.Substring(0, this.curString.Length - 1);
-        this.lcd.SendMessage("setText", (object) RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#ffffff'>", this.curString), "</color>"));
+        this.lcd.SendMessage("setText", (object) "<color='#ffffff'>" + this.curString + "</color>");
     }
 
     public virtual void windowClose()
@@ -47,7 +46,7 @@ public class codeInputWindow : MonoBehaviour
     /// </summary>
     public virtual void errorLcd()
     {
-        this.lcd.SendMessage("setText", (object) RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#ff0000'>", this.curString), "</color>"));
+        this.lcd.SendMessage("setText", (object) "<color='#ff0000'>" + this.curString + "</color>");
     }
 
     public virtual void resetLcd()

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
@@ -64,7 +63,7 @@ public class gameManager : MonoBehaviour
 
     public virtual void activeInfinityMagnet()
     {
-        this.debugTm.text = RuntimeServices.op_Addition(this.debugTm.text, "\n무제한 자석 활성.");
+        this.debugTm.text = this.debugTm.text + "\n무제한 자석 활성.";
         this.ud.hasMagnet = -1;
     }
 
@@ -176,7 +175,7 @@ public class gameManager : MonoBehaviour
                 {
                     // Only a strictly greater distance replaces the record and is posted.
                     this.ud.score = UnityBuiltins.parseInt(this.playMgr.currentDistance);
-                    this.debugTm.text = RuntimeServices.op_Addition(this.debugTm.text, "\nGPG 점수전송.");
+                    this.debugTm.text = this.debugTm.text + "\nGPG 점수전송.";
                     this.gameObject.SendMessage("postScore", (object) this.ud.score);
                     this.uiMgr.SendMessage("showNewRecord", (object) true);
                 }

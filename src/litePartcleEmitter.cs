@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 /// <summary>
@@ -72,7 +71,7 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void scaleParticle(particleData pd, UnityEngine.Vector3 scaleValue)
 	{
-		int b = UnityScript.Lang.Extensions.get_length((System.Array) pd.orgMeshVertices);
+		int b = pd.orgMeshVertices.Length;
 		int i = 0;
 		while (i < b)
 		{
@@ -116,9 +115,7 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 			else
 			{
 				// Takes from the end of the pool so pop removes the same entry.
-				object o = recycleParticlesArr[recycleParticlesArr.length-1];
-				if (!(o is particleData)) o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(particleData));
-				particle = (particleData) o;
+				particle = (particleData) recycleParticlesArr[recycleParticlesArr.length-1];
 				recycleParticlesArr.pop();
 				particle.obj.active = true;
 				particle.obj.transform.position = this.transform.position;
@@ -184,9 +181,7 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 		int i2 = 0;
 		while (i2 < particlesArr.length)
 		{
-			object o = particlesArr[i2];
-			if (!(o is particleData)) o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(particleData));
-			this.pd = (particleData) o;
+			this.pd = (particleData) particlesArr[i2];
 			// A particle expires once its start plus life is at or before now.
 			if (!(pd.startTime + pd.lifeDuration > UnityEngine.Time.time))
 			{
@@ -202,9 +197,7 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 		int i3 = 0;
 		while (i3 < particlesArr.length)
 		{
-			object o = particlesArr[i3];
-			if (!(o is particleData)) o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(particleData));
-			this.pd = (particleData) o;
+			this.pd = (particleData) particlesArr[i3];
 			pdCurrentTime = UnityEngine.Time.time - pd.startTime;
 			float normalTime = pdCurrentTime / pd.lifeDuration;
 			// Sin over 0..PI grows from 0 to 1 at mid-life and back to 0, so particles swell then
@@ -226,6 +219,6 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 	public virtual void Main()
 	{
 		particlesParent = new UnityEngine.GameObject();
-		particlesParent.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(((UnityEngine.Object) this.gameObject).name, "(particles)");
+		particlesParent.name = this.gameObject.name + "(particles)";
 	}
 }
