@@ -20,11 +20,11 @@ public class catManager : MonoBehaviour
         // The bone path below must match the model hierarchy exactly, or Find returns null and
         // Awake throws.
         this.ani = (Animation) this.GetComponent(typeof (Animation));
-        this.catFace = ((Component) this.transform.Find("Dummy001/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 Head/Plane001")).gameObject;
+        this.catFace = this.transform.Find("Dummy001/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 Head/Plane001").gameObject;
         // sharedMaterial is used, so offset and texture changes reach every renderer sharing this
         // material.
         this.catFaceMat = ((Renderer) this.catFace.GetComponent(typeof (Renderer))).sharedMaterial;
-        this.catMat = ((Renderer) ((Component) this.transform.Find("Box001")).gameObject.GetComponent(typeof (Renderer))).sharedMaterial;
+        this.catMat = ((Renderer) this.transform.Find("Box001").gameObject.GetComponent(typeof (Renderer))).sharedMaterial;
         this.catMat.mainTexture = (Texture) Resources.Load("Textures/catTexture0", typeof (Texture));
         this.catFaceMat.mainTexture = (Texture) Resources.Load("Textures/catFace0", typeof (Texture));
     }
@@ -50,7 +50,7 @@ public class catManager : MonoBehaviour
         this.deadStart = true;
         this.catFaceMat.SetTextureOffset("_MainTex", new Vector2(0.5f, 0.0f));
         this.aniCrossFade("die", 0.1f);
-        yield return (object) new WaitForSeconds(1.5f);
+        yield return new WaitForSeconds(1.5f);
         this.deadStart = false;
         this.catFaceMat.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.0f));
     }

@@ -23,13 +23,13 @@ public class checkServer : MonoBehaviour
         this.curVer = UnityBuiltins.parseFloat(Application.version);
         string text = "http://studio.example/banacatBuilding/ver.txt";
         WWW www = new WWW(text);
-        yield return (object) www;
+        yield return www;
         if (!string.IsNullOrEmpty(www.error))
-            Debug.Log((object) www.error);
+            Debug.Log(www.error);
         else
         {
             this.serverVer = UnityBuiltins.parseFloat(www.text);
-            if ((double) this.serverVer > (double) this.curVer)
+            if (this.serverVer > this.curVer)
                 this.gameObject.SendMessage("newVersion");
         }
     }
@@ -39,17 +39,17 @@ public class checkServer : MonoBehaviour
         // The file name carries the language code, so each language gets its own ad file.
         string text = "http://studio.example/banacatBuilding/ad" + this.lang.ToString() + ".txt";
         WWW www = new WWW(text);
-        yield return (object) www;
+        yield return www;
         if (!string.IsNullOrEmpty(www.error))
-            Debug.Log((object) www.error);
+            Debug.Log(www.error);
         else
         {
             // Line one is the link URL with any CR removed. Line two is passed on to setSelfAd.
             string[] textArray = www.text.Split("\n"[0]);
             this.adUrl = textArray[0].Replace("\r", string.Empty);
-            Debug.Log((object) this.adUrl);
-            Debug.Log((object) textArray[1]);
-            this.gameObject.SendMessage("setSelfAd", (object) textArray[1]);
+            Debug.Log(this.adUrl);
+            Debug.Log(textArray[1]);
+            this.gameObject.SendMessage("setSelfAd", textArray[1]);
         }
     }
 
@@ -60,14 +60,14 @@ public class checkServer : MonoBehaviour
     public virtual IEnumerator checkSeverAdMob()
     {
         WWW www = new WWW("http://studio.example/banacatBuilding/admobDisable.txt");
-        yield return (object) www;
+        yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
-            Debug.Log((object) www.error);
-            this.gameObject.SendMessage("setAdmob", (object) true);
+            Debug.Log(www.error);
+            this.gameObject.SendMessage("setAdmob", true);
         }
         else
-            this.gameObject.SendMessage("setAdmob", (object) false);
+            this.gameObject.SendMessage("setAdmob", false);
     }
 
     public virtual void checkServerCoupon()
@@ -81,8 +81,8 @@ public class checkServer : MonoBehaviour
 
     public virtual void Start()
     {
-        this.StartCoroutine_Auto((IEnumerator) this.checkSeverVer());
-        this.StartCoroutine_Auto((IEnumerator) this.checkSeverAd());
+        this.StartCoroutine(this.checkSeverVer());
+        this.StartCoroutine(this.checkSeverAd());
         this.checkServerCoupon();
     }
 

@@ -11,7 +11,7 @@ public class codeInputWindow : MonoBehaviour
 
     public void Awake()
     {
-        this.lcd = ((Component) this.transform.FindChild("lcd")).gameObject;
+        this.lcd = this.transform.FindChild("lcd").gameObject;
     }
 
     /// <summary>
@@ -27,18 +27,18 @@ public class codeInputWindow : MonoBehaviour
         }
         else if (this.curString.Length > 0)
             this.curString = this.curString.Substring(0, this.curString.Length - 1);
-        this.lcd.SendMessage("setText", (object) "<color='#ffffff'>" + this.curString + "</color>");
+        this.lcd.SendMessage("setText", "<color='#ffffff'>" + this.curString + "</color>");
     }
 
     public virtual void windowClose()
     {
         this.resetLcd();
-        ((Component) this.transform.parent).gameObject.active = false;
+        this.transform.parent.gameObject.active = false;
     }
 
     public virtual void ok()
     {
-        ((Component) this.transform.parent.parent).gameObject.SendMessage("sendCode", (object) this.curString);
+        this.transform.parent.parent.gameObject.SendMessage("sendCode", this.curString);
     }
 
     /// <summary>
@@ -46,13 +46,13 @@ public class codeInputWindow : MonoBehaviour
     /// </summary>
     public virtual void errorLcd()
     {
-        this.lcd.SendMessage("setText", (object) "<color='#ff0000'>" + this.curString + "</color>");
+        this.lcd.SendMessage("setText", "<color='#ff0000'>" + this.curString + "</color>");
     }
 
     public virtual void resetLcd()
     {
         this.curString = string.Empty;
-        this.lcd.SendMessage("setText", (object) "<color='#ffffff'></color>");
+        this.lcd.SendMessage("setText", "<color='#ffffff'></color>");
     }
 
     public virtual void Main()

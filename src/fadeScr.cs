@@ -22,7 +22,7 @@ public class fadeScr : MonoBehaviour
             return;
         // At 1 per second, fv starting at 1 reaches zero after about one second.
         this.fv -= 1f * Time.deltaTime;
-        if ((double) this.fv < 0.0)
+        if (this.fv < 0.0)
         {
             this.gameObject.SetActive(false);
             this.startFade = false;

@@ -67,9 +67,9 @@ public class fileIO : MonoBehaviour
             this.ud.lang = PlayerPrefs.GetInt("lang");
             this.ud.sound = PlayerPrefs.GetInt("sound");
             this.ud.bgm = PlayerPrefs.GetInt("bgm");
-            this.gameObject.SendMessage("setLang", (object) this.ud.lang);
-            this.gameObject.SendMessage("setSoundVol", (object) this.ud.sound);
-            this.gameObject.SendMessage("setBgmVol", (object) this.ud.bgm);
+            this.gameObject.SendMessage("setLang", this.ud.lang);
+            this.gameObject.SendMessage("setSoundVol", this.ud.sound);
+            this.gameObject.SendMessage("setBgmVol", this.ud.bgm);
             this.ud.hasRemoveAds = this.outputStr(PlayerPrefs.GetString("hasRemoveAds"), key);
         }
         else
@@ -83,7 +83,7 @@ public class fileIO : MonoBehaviour
     public virtual string intToApb(int v)
     {
         string str1 = v.ToString();
-        string str2 = (string) null;
+        string str2 = null;
         for (int index = 0; index < str1.Length; ++index)
             str2 = str2 + this.apKey.Substring(UnityBuiltins.parseInt(str1.Substring(index, 1)), 1);
         return str2;
@@ -91,7 +91,7 @@ public class fileIO : MonoBehaviour
 
     public virtual int apbToInt(string str)
     {
-        string str1 = (string) null;
+        string str1 = null;
         for (int index = 0; index < str.Length; ++index)
             str1 = str1 + this.apKey.IndexOf(str.Substring(index, 1)).ToString();
         return UnityBuiltins.parseInt(str1);

@@ -32,7 +32,7 @@ public class floorObjScr : MonoBehaviour
         // Piece id 0 does not take part in deadCheck.
         if (this.id <= 0)
             return;
-        this.playMgr.SendMessage("deadCheck", (object) collision.gameObject);
+        this.playMgr.SendMessage("deadCheck", collision.gameObject);
     }
 
     public virtual void FixedUpdate()
@@ -41,13 +41,13 @@ public class floorObjScr : MonoBehaviour
             return;
         // Dropping a full unit below the first contact height while non-kinematic sends dead every
         // physics step.
-        if (!this.rb.isKinematic && (double) this.transform.position.y <= (double) this.collY - 1.0)
+        if (!this.rb.isKinematic && this.transform.position.y <= this.collY - 1.0)
             this.playMgr.SendMessage("dead");
         // The fade starts 1.5 s after contact and is capped at 0.75.
-        if ((double) this.collTime + 1.5 >= (double) Time.time || (double) this.catTexAlpha >= 1.0)
+        if (this.collTime + 1.5 >= Time.time || this.catTexAlpha >= 1.0)
             return;
         this.catTexAlpha += 2f * Time.deltaTime;
-        if ((double) this.catTexAlpha > 0.75)
+        if (this.catTexAlpha > 0.75)
             this.catTexAlpha = 0.75f;
         this.rend.material.SetFloat("_CatTexAlpha", this.catTexAlpha);
     }

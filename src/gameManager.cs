@@ -82,7 +82,7 @@ public class gameManager : MonoBehaviour
 
     public virtual void setSelfAd(string imgUrl)
     {
-        this.uiMgr.SendMessage("setSelfAd", (object) imgUrl);
+        this.uiMgr.SendMessage("setSelfAd", imgUrl);
     }
 
     public virtual void setCoupon(bool b)
@@ -121,7 +121,7 @@ public class gameManager : MonoBehaviour
                 this.gameObject.SendMessage("login");
                 this.playMgr.setStage(1);
                 // Opening always moves on to intro after 3 s.
-                yield return (object) new WaitForSeconds(3f);
+                yield return new WaitForSeconds(3f);
                 this.scene = sceneTypes.intro;
                 break;
             case sceneTypes.intro:
@@ -176,11 +176,11 @@ public class gameManager : MonoBehaviour
                     // Only a strictly greater distance replaces the record and is posted.
                     this.ud.score = UnityBuiltins.parseInt(this.playMgr.currentDistance);
                     this.debugTm.text = this.debugTm.text + "\nGPG 점수전송.";
-                    this.gameObject.SendMessage("postScore", (object) this.ud.score);
-                    this.uiMgr.SendMessage("showNewRecord", (object) true);
+                    this.gameObject.SendMessage("postScore", this.ud.score);
+                    this.uiMgr.SendMessage("showNewRecord", true);
                 }
                 else
-                    this.uiMgr.SendMessage("showNewRecord", (object) false);
+                    this.uiMgr.SendMessage("showNewRecord", false);
                 this.gameObject.SendMessage("savePlayerPrefs");
                 if (this.ud.hasRemoveAds != 100)
                 {
@@ -208,7 +208,7 @@ public class gameManager : MonoBehaviour
                 break;
         }
         this.playMgr.SendMessage("catSceneMove");
-        Debug.Log((object) this.scene);
+        Debug.Log(this.scene);
     }
 
     public virtual void setScene(sceneTypes s)
@@ -235,7 +235,7 @@ public class gameManager : MonoBehaviour
         // Comparing with the last frame fires sceneEvent once for each change, including the first
         // frame.
         if (this.prevScene != this.scene)
-            this.StartCoroutine_Auto((IEnumerator) this.sceneEvent());
+            this.StartCoroutine(this.sceneEvent());
         this.prevScene = this.scene;
         if (!Input.GetKeyUp(KeyCode.Escape))
             return;

@@ -152,7 +152,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.startCoroutine(this, routine);
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public static void print(object message) => Debug.Log(message);
 	}
 
