@@ -1,3 +1,4 @@
+using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -11,7 +12,7 @@ public class codeInputWindow : MonoBehaviour
 
     public void Awake()
     {
-        this.lcd = this.transform.FindChild("lcd").gameObject;
+        this.lcd = ((Component) this.transform.FindChild("lcd")).gameObject;
     }
 
     /// <summary>
@@ -23,22 +24,22 @@ public class codeInputWindow : MonoBehaviour
         if (n != -1)
         {
             if (this.curString.Length < 10)
-                this.curString = this.curString + n.ToString();
+                this.curString = RuntimeServices.op_Addition(this.curString, n.ToString());
         }
         else if (this.curString.Length > 0)
             this.curString = this.curString.Substring(0, this.curString.Length - 1);
-        this.lcd.SendMessage("setText", "<color='#ffffff'>" + this.curString + "</color>");
+        this.lcd.SendMessage("setText", (object) RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#ffffff'>", this.curString), "</color>"));
     }
 
     public virtual void windowClose()
     {
         this.resetLcd();
-        this.transform.parent.gameObject.active = false;
+        ((Component) this.transform.parent).gameObject.active = false;
     }
 
     public virtual void ok()
     {
-        this.transform.parent.parent.gameObject.SendMessage("sendCode", this.curString);
+        ((Component) this.transform.parent.parent).gameObject.SendMessage("sendCode", (object) this.curString);
     }
 
     /// <summary>
@@ -46,13 +47,13 @@ public class codeInputWindow : MonoBehaviour
     /// </summary>
     public virtual void errorLcd()
     {
-        this.lcd.SendMessage("setText", "<color='#ff0000'>" + this.curString + "</color>");
+        this.lcd.SendMessage("setText", (object) RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#ff0000'>", this.curString), "</color>"));
     }
 
     public virtual void resetLcd()
     {
         this.curString = string.Empty;
-        this.lcd.SendMessage("setText", "<color='#ffffff'></color>");
+        this.lcd.SendMessage("setText", (object) "<color='#ffffff'></color>");
     }
 
     public virtual void Main()

@@ -1,3 +1,4 @@
+using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 using UnityScript.Lang;
@@ -20,7 +21,7 @@ public class fileIO : MonoBehaviour
 
     public virtual void savePlayerPrefs()
     {
-        this.gameMgr.debugTm.text = this.gameMgr.debugTm.text + "\nSave PlayerPrefs.";
+        this.gameMgr.debugTm.text = RuntimeServices.op_Addition(this.gameMgr.debugTm.text, "\nSave PlayerPrefs.");
         // The key is 1 to 51, and is saved with the values so they can be decoded on load.
         int n = Mathf.RoundToInt(1f + UnityEngine.Random.value * 50f);
         PlayerPrefs.SetInt("key", n);
@@ -32,9 +33,9 @@ public class fileIO : MonoBehaviour
             // An owned item is stored as (index+1)*8, so a value moved to another slot does not
             // read as owned.
             if (this.ud.item[index])
-                PlayerPrefs.SetString("item" + index, this.inputStr((index + 1) * 8, n));
+                PlayerPrefs.SetString(RuntimeServices.op_Addition("item", (object) index), this.inputStr((index + 1) * 8, n));
             else
-                PlayerPrefs.SetString("item" + index, this.inputStr(0, n));
+                PlayerPrefs.SetString(RuntimeServices.op_Addition("item", (object) index), this.inputStr(0, n));
         }
         PlayerPrefs.SetInt("lang", this.ud.lang);
         PlayerPrefs.SetInt("sound", this.ud.sound);
@@ -50,7 +51,7 @@ public class fileIO : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("key"))
         {
-            this.gameMgr.debugTm.text = this.gameMgr.debugTm.text + "\nLoad PlayerPrefs.";
+            this.gameMgr.debugTm.text = RuntimeServices.op_Addition(this.gameMgr.debugTm.text, "\nLoad PlayerPrefs.");
             int key = PlayerPrefs.GetInt("key");
             this.ud.score = this.outputStr(PlayerPrefs.GetString("score"), key);
             this.ud.coin = this.outputStr(PlayerPrefs.GetString("coin"), key);
@@ -59,7 +60,7 @@ public class fileIO : MonoBehaviour
             {
                 // Anything other than the slot's own marker, including a decode result of -1,
                 // reads as not owned.
-                if ((index + 1) * 8 == this.outputStr(PlayerPrefs.GetString("item" + index), key))
+                if ((index + 1) * 8 == this.outputStr(PlayerPrefs.GetString(RuntimeServices.op_Addition("item", (object) index)), key))
                     this.ud.item[index] = true;
                 else
                     this.ud.item[index] = false;
@@ -67,9 +68,9 @@ public class fileIO : MonoBehaviour
             this.ud.lang = PlayerPrefs.GetInt("lang");
             this.ud.sound = PlayerPrefs.GetInt("sound");
             this.ud.bgm = PlayerPrefs.GetInt("bgm");
-            this.gameObject.SendMessage("setLang", this.ud.lang);
-            this.gameObject.SendMessage("setSoundVol", this.ud.sound);
-            this.gameObject.SendMessage("setBgmVol", this.ud.bgm);
+            this.gameObject.SendMessage("setLang", (object) this.ud.lang);
+            this.gameObject.SendMessage("setSoundVol", (object) this.ud.sound);
+            this.gameObject.SendMessage("setBgmVol", (object) this.ud.bgm);
             this.ud.hasRemoveAds = this.outputStr(PlayerPrefs.GetString("hasRemoveAds"), key);
         }
         else
@@ -83,17 +84,17 @@ public class fileIO : MonoBehaviour
     public virtual string intToApb(int v)
     {
         string str1 = v.ToString();
-        string str2 = null;
-        for (int index = 0; index < str1.Length; ++index)
-            str2 = str2 + this.apKey.Substring(UnityBuiltins.parseInt(str1.Substring(index, 1)), 1);
+        string str2 = (string) null;
+        for (int index = 0; index < UnityScript.Lang.Extensions.get_length(str1); ++index)
+            str2 = RuntimeServices.op_Addition(str2, this.apKey.Substring(UnityBuiltins.parseInt(str1.Substring(index, 1)), 1));
         return str2;
     }
 
     public virtual int apbToInt(string str)
     {
-        string str1 = null;
-        for (int index = 0; index < str.Length; ++index)
-            str1 = str1 + this.apKey.IndexOf(str.Substring(index, 1)).ToString();
+        string str1 = (string) null;
+        for (int index = 0; index < UnityScript.Lang.Extensions.get_length(str); ++index)
+            str1 = RuntimeServices.op_Addition(str1, this.apKey.IndexOf(str.Substring(index, 1)).ToString());
         return UnityBuiltins.parseInt(str1);
     }
 
@@ -113,7 +114,7 @@ public class fileIO : MonoBehaviour
     public virtual string inputStr(int v, int key)
     {
         ++v;
-        return this.intToApb(v * key) + this.intToApb(v.ToString().Length);
+        return RuntimeServices.op_Addition(this.intToApb(v * key), this.intToApb(v.ToString().Length));
     }
 
     public virtual int outputStr(string s, int key)

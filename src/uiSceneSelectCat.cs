@@ -43,7 +43,7 @@ public class uiSceneSelectCat : MonoBehaviour
 		catDistance = UnityScript.Lang.UnityBuiltins.parseInt(tLoader.itemArr[i,1]);
 		catGetCoin = UnityScript.Lang.UnityBuiltins.parseInt(tLoader.itemArr[i,2]);
 		catTheme = UnityScript.Lang.UnityBuiltins.parseInt(tLoader.itemArr[i,3]);
-		catGetCode = tLoader.itemArr[i,4];
+		catGetCode = (string)tLoader.itemArr[i,4];
 		catReciveCode = string.Empty;
 		// Distance and coin lines are only added when they differ from the defaults of 1 and 100.
 		if (catDistance > 1)
@@ -123,7 +123,7 @@ public class uiSceneSelectCat : MonoBehaviour
 		{
 			if (ud.coin >= catPrice)
 			{
-				ud.coin = ud.coin - catPrice;
+				ud.coin = ud.coin - (int)(catPrice);
 				// Coin is clamped at 0 and never stored negative.
 				if (ud.coin < 0)
 				{

@@ -1,5 +1,5 @@
-// Stand-in for the UnityScript runtime (UnityScript.Lang) that the scripts decompiled from UnityScript
-// call: its Array, parseInt and parseFloat.
+// Stand-in for the UnityScript and Boo runtimes (UnityScript.Lang, Boo.Lang.Runtime) that the scripts
+// decompiled from UnityScript call: its Array, parseInt, parseFloat, length and string addition.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -34,5 +34,19 @@ namespace UnityScript.Lang
 		public static int parseInt(string value) => int.Parse(value, CultureInfo.InvariantCulture);
 		public static int parseInt(float value) => (int)value;
 		public static float parseFloat(string value) => float.Parse(value, CultureInfo.InvariantCulture);
+	}
+
+	public static class Extensions
+	{
+		public static int get_length(string value) => value.Length;
+	}
+}
+
+namespace Boo.Lang.Runtime
+{
+	public static class RuntimeServices
+	{
+		public static string op_Addition(string a, string b) => a + b;
+		public static string op_Addition(string a, object b) => a + b;
 	}
 }
