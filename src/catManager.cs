@@ -61,18 +61,17 @@ public class catManager : MonoBehaviour
         // previous face.
         if (this.prevAniClip != this.curAniClip && !this.deadStart)
         {
-            string str = this.curAniClip;
-            if (str == "idle")
+            if (this.curAniClip == "idle")
                 this.catFaceMat.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.0f));
-            else if (str == "push")
+            else if (this.curAniClip == "push")
                 this.catFaceMat.SetTextureOffset("_MainTex", new Vector2(0.5f, 0.5f));
-            else if (str == "good")
+            else if (this.curAniClip == "good")
                 this.catFaceMat.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.5f));
         }
         // Must follow the check above, or the face would be set again on every frame.
         this.prevAniClip = this.curAniClip;
         // Any clip other than idle falls back to idle once it stops playing.
-        if (!(this.curAniClip != "idle") || this.ani.isPlaying)
+        if (this.curAniClip == "idle" || this.ani.isPlaying)
             return;
         this.aniPlay("idle");
     }

@@ -21,8 +21,7 @@ public class checkServer : MonoBehaviour
     public virtual IEnumerator checkSeverVer()
     {
         this.curVer = UnityBuiltins.parseFloat(Application.version);
-        string text = "http://studio.example/banacatBuilding/ver.txt";
-        WWW www = new WWW(text);
+        WWW www = new WWW("http://studio.example/banacatBuilding/ver.txt");
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
             Debug.Log(www.error);
@@ -37,19 +36,18 @@ public class checkServer : MonoBehaviour
     public virtual IEnumerator checkSeverAd()
     {
         // The file name carries the language code, so each language gets its own ad file.
-        string text = "http://studio.example/banacatBuilding/ad" + this.lang.ToString() + ".txt";
-        WWW www = new WWW(text);
+        WWW www = new WWW("http://studio.example/banacatBuilding/ad" + this.lang.ToString() + ".txt");
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
             Debug.Log(www.error);
         else
         {
             // Line one is the link URL with any CR removed. Line two is passed on to setSelfAd.
-            string[] textArray = www.text.Split("\n"[0]);
-            this.adUrl = textArray[0].Replace("\r", string.Empty);
+            string[] lines = www.text.Split('\n');
+            this.adUrl = lines[0].Replace("\r", string.Empty);
             Debug.Log(this.adUrl);
-            Debug.Log(textArray[1]);
-            this.gameObject.SendMessage("setSelfAd", textArray[1]);
+            Debug.Log(lines[1]);
+            this.gameObject.SendMessage("setSelfAd", lines[1]);
         }
     }
 

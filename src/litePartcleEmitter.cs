@@ -71,9 +71,9 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void scaleParticle(particleData pd, UnityEngine.Vector3 scaleValue)
 	{
-		int b = pd.orgMeshVertices.Length;
+		int vertexCount = pd.orgMeshVertices.Length;
 		int i = 0;
-		while (i < b)
+		while (i < vertexCount)
 		{
 			pd.meshVertices[i].x = pd.orgMeshVertices[i].x * scaleValue.x;
 			pd.meshVertices[i].y = pd.orgMeshVertices[i].y * scaleValue.y;
@@ -155,13 +155,13 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 				{
 					// Example: interval 0.016 and 0.05 s overdue gives Ceil(3.125)=4 batches; with
 					// count 1 that is clamped to 3, so a long stall never floods the pool.
-					int localcount = (int) (UnityEngine.Mathf.Ceil((UnityEngine.Time.time - nextCreateParticleTime) / particlesCreateInterval) * createParticleCount);
-					if (localcount > 3) localcount = 3;
-					int localj = 0;
-					while (localj < localcount)
+					int count = (int) (UnityEngine.Mathf.Ceil((UnityEngine.Time.time - nextCreateParticleTime) / particlesCreateInterval) * createParticleCount);
+					if (count > 3) count = 3;
+					int j = 0;
+					while (j < count)
 					{
 						createParticle();
-						localj++;
+						j++;
 					}
 					nextCreateParticleTime = UnityEngine.Time.time + particlesCreateInterval;
 				}
@@ -169,11 +169,11 @@ public class litePartcleEmitter : UnityEngine.MonoBehaviour
 			// A one-shot burst fires only on the off-to-on edge and then turns itself off.
 			if (createType == createTypes.once && prevOn != on)
 			{
-				int localj = 0;
-				while (localj < createParticleCount)
+				int j = 0;
+				while (j < createParticleCount)
 				{
 					createParticle();
-					localj++;
+					j++;
 				}
 				on = false;
 			}

@@ -371,18 +371,17 @@ public class playManager : MonoBehaviour
 		}
 	}
 	
-	public void achievementCheck(float p)
+	public void achievementCheck(float distance)
 	{
-		float percent = p;
 		// The distance moves in steps of 1 from whole numbers, so exact comparison with 10, 50 and
 		// 100 matches each milestone.
-		if(percent==10)
+		if(distance==10)
 		{
 			gameMgr.SendMessage("unlockAchievement","ACHIEVEMENT_ID_1");
-		}else if(percent==50)
+		}else if(distance==50)
 		{
 			gameMgr.SendMessage("unlockAchievement","ACHIEVEMENT_ID_2");
-		}else if(percent==100)
+		}else if(distance==100)
 		{
 			gameMgr.SendMessage("unlockAchievement","ACHIEVEMENT_ID_3");
 		}

@@ -25,20 +25,15 @@ public class uiScenePlayFullScreenControlPlane : MonoBehaviour
 		// exactly.
 		uiScale = new Vector3(Vector3.Distance(mainCamLT, mainCamRT), Vector3.Distance(mainCamRT, mainCamRB), 1);
 		int degree = 180;
-		Vector3 temp = transform.localEulerAngles;
+		Vector3 angles = transform.localEulerAngles;
 		//maincam 뒤로, 왼쪽으로 보도록
-		float _depth;
-		Vector3 temp2;
-		float _degree;
 		// Turning 180 degrees about y makes the plane face back toward the camera.
-		temp.y = _degree = degree;
-		transform.localEulerAngles = (temp = temp);
+		angles.y = degree;
+		transform.localEulerAngles = angles;
 		//depth
-		_depth = depth;
-		temp2 = transform.localPosition;
-		float _ref;
-		temp2.z = _ref = _depth;
-		transform.localPosition = (temp2 = temp2);
+		Vector3 pos = transform.localPosition;
+		pos.z = depth;
+		transform.localPosition = pos;
 		transform.localScale = uiScale;
 	}
 	

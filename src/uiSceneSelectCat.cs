@@ -48,19 +48,19 @@ public class uiSceneSelectCat : MonoBehaviour
 		// Distance and coin lines are only added when they differ from the defaults of 1 and 100.
 		if (catDistance > 1)
 		{
-			str = "" + str + "\n" + tLoader.getText(csvTypes.text, 18) + catDistance + tLoader.getText(csvTypes.text, 19);
+			str = str + "\n" + tLoader.getText(csvTypes.text, 18) + catDistance + tLoader.getText(csvTypes.text, 19);
 		}
 		if (catGetCoin != 100)
 		{
 			// catGetCoin is in percent, so 150 shows as 1.5.
-			str = "" + str + "\n" + tLoader.getText(csvTypes.text, 20) + (catGetCoin*0.01f) + tLoader.getText(csvTypes.text, 21);
+			str = str + "\n" + tLoader.getText(csvTypes.text, 20) + (catGetCoin*0.01f) + tLoader.getText(csvTypes.text, 21);
 		}
 		// Textures exist only for indices below itemLineCount; past that, only the text is
 		// updated.
 		if (i < tLoader.itemLineCount)
 		{
-			catMat.mainTexture = (Texture)Resources.Load("Textures/" + "catTexture" + i, typeof(Texture));
-			catFaceMat.mainTexture = (Texture)Resources.Load("Textures/" + "catFace" + i, typeof(Texture));
+			catMat.mainTexture = (Texture)Resources.Load("Textures/catTexture" + i, typeof(Texture));
+			catFaceMat.mainTexture = (Texture)Resources.Load("Textures/catFace" + i, typeof(Texture));
 			Color temp = new Color();
 			// An owned cat becomes the saved selection and goes straight to the play setup; a
 			// locked one is drawn black.

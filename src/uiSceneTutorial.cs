@@ -85,19 +85,14 @@ public class uiSceneTutorial : MonoBehaviour
 		uiScale = new Vector3(Vector3.Distance(mainCamLT, mainCamRT), Vector3.Distance(mainCamRT, mainCamRB), 1);
 		float size;
 		int degree = 180;
-		Vector3 temp = transform.localEulerAngles;
+		Vector3 angles = transform.localEulerAngles;
 		//maincam 뒤로, 왼쪽으로 보도록
-		float _depth;
-		Vector3 temp2;
-		float _degree;
-		temp.y = _degree = degree;
-		transform.localEulerAngles = (temp = temp);
+		angles.y = degree;
+		transform.localEulerAngles = angles;
 		//depth
-		_depth = depth;
-		temp2 = transform.localPosition;
-		float _ref;
-		temp2.z = _ref = _depth;
-		transform.localPosition = (temp2 = temp2);
+		Vector3 pos = transform.localPosition;
+		pos.z = depth;
+		transform.localPosition = pos;
 		// Scale is uniform, sized by the ratio of visible world height to the base resolution
 		// height times 100.
 		size = uiScale.y / uiMgr.baseResolusion.y * 100;
@@ -119,8 +114,7 @@ public class uiSceneTutorial : MonoBehaviour
 	
 	public virtual void hide()
 	{
-		bool _visible = true;
-		if (visible == _visible)
+		if (visible == true)
 		{
 			visible = false;
 			targetFovScript.fovAni(55, 0.5f);
