@@ -251,10 +251,7 @@ public class gameManager : MonoBehaviour
                 // Escape during play leaves only when the tutorial is on and this is not the first
                 // play.
                 if (this.tutorial && !this.firstPlay)
-                {
                     this.scene = sceneTypes.intro;
-                    break;
-                }
                 break;
             case sceneTypes.score:
                 this.scene = sceneTypes.intro;
